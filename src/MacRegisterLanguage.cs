@@ -50,42 +50,44 @@ namespace MacRegister
             string path = Path.GetDirectoryName(executablePath);
             path = Path.Combine(path, "MacRegister.emsdb");
             connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path;
+            string column;
             switch (language)
             {
                 case Language.NL:
-                    lang = "NL";
+                    column = "NL";
                     break;
 
                 case Language.UK:
-                    lang = "UK";
+                    column = "UK";
                     break;
 
                 case Language.DE:
-                    lang = "DE";
+                    column = "DE";
                     break;
 
                 case Language.SP:
-                    lang = "SP";
+                    column = "SP";
                     break;
 
                 case Language.IT:
-                    lang = "IT";
+                    column = "IT";
                     break;
 
                 case Language.FR:
-                    lang = "FR";
+                    column = "FR";
                     break;
 
                 default:
-                    lang = "UK";
+                    column = "UK";
                     break;
             }
             OleDbConnection conn = new OleDbConnection(connstr);
-            OleDbCommand comm = new OleDbCommand("SELECT Code, " + lang + " FROM Schermteksten", conn);
+            OleDbCommand comm = new OleDbCommand("SELECT Code, " + column + " FROM Schermteksten", conn);
             DataSet ds = new DataSet();
             // Fill opens and closes the connection itself when it is closed.
             new OleDbDataAdapter(comm).Fill(ds);
             dtLanguage = ds.Tables[0];
+            lang = column;
             m_CurrentLanguage = language;
             // Raised only after the new table and language are stored, so handlers calling GetText
             // see the new texts.

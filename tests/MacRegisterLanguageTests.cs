@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Reflection;
 using MacRegister;
 using Xunit;
@@ -26,6 +28,20 @@ public class MacRegisterLanguageTests
         }
         Assert.Equal(MacRegisterLanguage.Language.DE, seen);
         Assert.Equal("Speichern", text);
+
+        // A load that fails leaves the loaded language in use.
+        string file = Path.Combine(AppContext.BaseDirectory, "MacRegister.emsdb");
+        File.Move(file, file + ".away");
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        try
+        {
+            Assert.ThrowsAny<Exception>(() => MacRegisterLanguage.SetLanguage(MacRegisterLanguage.Language.NL));
+        }
+        finally
+        {
+            File.Move(file + ".away", file);
+        }
+        Assert.Equal("Speichern", MacRegisterLanguage.GetText("Save"));
     }
 
     [Fact]
